@@ -28,6 +28,7 @@ using UnityEngine;
 		public const int GAME_MODE_CLASSIC = 1;
 		public const int GAME_MODE_PUZZLE = 2;
 		public const int GAME_MODE_RESUCE = 3;
+		public class GameMode { public const int CLASSIC = GAME_MODE_CLASSIC, PUZZLE = GAME_MODE_PUZZLE, COLECT_ITEM = GAME_MODE_RESUCE; }
 	
 		public static int game_mode;
 		/// <summary>
@@ -67,6 +68,8 @@ using UnityEngine;
 		/// </summary>
 		public const int MUSIC_ON = 2;
 		public const int MUSIC_OFF = 1;
+		public enum M_State { MUSIC_ON = GameContext.MUSIC_ON, MUSIC_OFF = GameContext.MUSIC_OFF }
+		public enum S_State { SOUND_ON = GameContext.MUSIC_ON, SOUND_OFF = GameContext.MUSIC_OFF }
 		
 		public const string mesageInviteFB = "Invite sucsses, number bomb +1";
 		public const string limitMesageInviteFB = "You can't invite friend anymore";

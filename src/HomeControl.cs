@@ -67,13 +67,13 @@ public class HomeControl : MonoBehaviour {
 
         GameThrive.Init("YOUR_GAMETHRIVE_APP_ID", "YOUR_GOOGLE_PROJECT_NUMBER", HandleNotification);
 
-        // The first home visit of a session clears the flag, so the interstitial call below runs
-        // on every visit, including the first.
+        // The first home visit of a session only clears the flag, so the interstitial call below
+        // runs on later visits, not on the first.
         if (GameContext.isFirstGame)
         {
             GameContext.isFirstGame = false;
         }
-        if (!GameContext.isFirstGame)
+        else
         {
             ShowAdmob.Instance.ShowInterstitial(0, 2);
         }
@@ -268,9 +268,9 @@ public class HomeControl : MonoBehaviour {
                 itm.linkDownload = getAds.listGames[i].linkGame;
                 itm.SetIconGame(getAds.listGames[i].linkIcon);
             }
-            // The flag is set back to false, so each time the dialog opens another full set of
-            // items is created under the launcher.
-            GameContext.isLoadMoreGame = false;
+            // The flag is set once the items are made, so a later opening of the dialog keeps
+            // this one set under the launcher.
+            GameContext.isLoadMoreGame = true;
         }
     }
 }
