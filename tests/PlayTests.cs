@@ -153,3 +153,93 @@ public class PlayTests : GameTest
 		Assert.Equal("01:01", Text("lblTime"));
 	}
 }
+
+public class GameScreenTests : GameTest
+{
+	[Fact]
+	public void PauseResumeReplayNextLevelAndBack()
+	{
+		StartGame(2, 0);
+		Play("press GameControl.ShowDialogPause");
+		Assert.True(Shown("dialogPause"));
+		Assert.True(GameContext.isPause);
+		Play("press GameControl.Resume", "wait 0.1");
+		Assert.False(Shown("dialogPause"));
+		Assert.False(GameContext.isPause);
+		Shoot(3, 0, 3);
+		Play("press GameControl.RePlay");
+		Assert.Null(Grid.grid[3, 12]);
+		Assert.Equal(1, Grid.idColors[4, 13]);
+		Play("press GameControl.NextLevel");
+		Assert.Equal(1, GameContext.curLevel);
+		Assert.Equal(3, Grid.idColors[2, 11]);
+		Play("press GameControl.Back");
+		Assert.Equal("Level", Engine.SceneName);
+		Assert.Contains("Ad: a banner would show", Printed);
+	}
+
+	[Fact]
+	public void InGameSoundAndMusicToggles()
+	{
+		PlayerPrefs.SetInt("statemusic", 2);
+		PlayerPrefs.SetInt("statesound", 2);
+		StartGame(2, 0);
+		Assert.Contains("[music plays] game_music", Printed);
+		Play("press GameControl.changeMusic", "press GameControl.changeSound");
+		Assert.Equal("music_off", SpriteOf("sprMusic"));
+		Assert.Equal("sound_off", SpriteOf("sprSound"));
+		Assert.Equal(1, PlayerPrefs.GetInt("statemusic"));
+		Assert.Equal(1, PlayerPrefs.GetInt("statesound"));
+		Assert.Contains("[music paused] game_music", Printed);
+		Shoot(3, 0, 3);
+		Assert.DoesNotContain("[sound] hit", Printed);
+		Play("press GameControl.changeSound");
+		Assert.Equal("sound_on", SpriteOf("sprSound"));
+		Shoot(3, 0, 3);
+		Assert.Contains("[sound] hit", Printed);
+	}
+
+	[Fact]
+	public void ABombClearsTheBallsAroundWhereTheRocketHits()
+	{
+		PlayerPrefs.SetInt("numberbomb", 2);
+		StartGame(2, 0);
+		Play("press GameControl.SetBomb");
+		Assert.True(Loaded.rocket);
+		Assert.Equal("1", Text("lblNumberBomb"));
+		Assert.Equal(1, PlayerPrefs.GetInt("numberbomb"));
+		Play("aim 0 3", "release", "wait 1");
+		Assert.Null(Grid.grid[3, 13]);
+		Assert.Null(Grid.grid[4, 13]);
+		Assert.NotNull(Grid.grid[0, 13]);
+		Assert.False(Loaded.rocket);
+	}
+
+	[Fact]
+	public void AnInviteDuringPlayAddsAShownBomb()
+	{
+		PlayerPrefs.SetInt("numberbomb", 2);
+		StartGame(2, 0);
+		Play("press GameControl.InviteFriend");
+		Assert.Equal("3", Text("lblNumberBomb"));
+		Assert.Equal(3, PlayerPrefs.GetInt("numberbomb"));
+	}
+
+	[Theory]
+	[InlineData(2, true)]
+	[InlineData(3, false)]
+	public void ThePuzzleOnlyObjectStaysOnlyInPuzzleMode(int mode, bool kept)
+	{
+		StartGame(mode, 0);
+		Assert.Equal(kept, Shown("puzzleFrame"));
+	}
+
+	[Fact]
+	public void GetIAndGetJReadABallsCellFromItsName()
+	{
+		StartGame(2, 0);
+		GameObject ball = Grid.grid[5, 13].gameObject;
+		Assert.Equal(5, GameUtil.Instance().getI(ball));
+		Assert.Equal(13, GameUtil.Instance().getJ(ball));
+	}
+}
