@@ -29,36 +29,26 @@ public static class Player
 		string rest = words.Length > 1 ? line.Trim().Substring(words[0].Length).Trim() : "";
 		switch (words[0])
 		{
-			case "press": Press(rest); Engine.Frame(); break;
+			case "wait": Engine.Run(Number(rest)); return;
+			case "show": Show(); return;
+			case "press": Press(rest); break;
 			case "click":
 				GameObject target = GameObject.Find(rest);
 				if (target) target.SendMessage("OnClick");
 				else Engine.Output.WriteLine("nothing named " + rest);
-				Engine.Frame();
 				break;
-			case "aim":
-				Engine.SetMouse(Number(words[1]), Number(words[2]));
-				Engine.Frame();
-				break;
-			case "release":
-				Engine.ReleaseButton("Fire1");
-				Engine.Frame();
-				break;
-			case "escape":
-				Engine.PressKey(KeyCode.Escape);
-				Engine.Frame();
-				break;
+			case "aim": Engine.SetMouse(Number(words[1]), Number(words[2])); break;
+			case "release": Engine.ReleaseButton("Fire1"); break;
+			case "escape": Engine.PressKey(KeyCode.Escape); break;
 			case "drag":
 				foreach (UIScrollBar bar in Engine.Live<UIScrollBar>()) bar.value = Number(rest);
 				foreach (UICenterOnChild center in Engine.Live<UICenterOnChild>())
 					if (center.onFinished != null) center.onFinished();
-				Engine.Frame();
 				break;
-			case "wait": Engine.Run(Number(rest)); break;
-			case "load": Application.LoadLevel(rest); Engine.Frame(); break;
-			case "show": Show(); break;
-			default: Engine.Output.WriteLine("unknown input: " + line); break;
+			case "load": Application.LoadLevel(rest); break;
+			default: Engine.Output.WriteLine("unknown input: " + line); return;
 		}
+		Engine.Frame();
 	}
 
 	static float Number(string text) { return float.Parse(text, CultureInfo.InvariantCulture); }

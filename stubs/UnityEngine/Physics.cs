@@ -83,20 +83,20 @@ namespace UnityEngine
 				body.velocity += gravity * body.gravityScale * Time.deltaTime;
 				body.transform.position += (Vector3)(body.velocity * Time.deltaTime);
 			}
-			foreach (Rigidbody2D body in Engine.Live<Rigidbody2D>())
-				foreach (Collider2D mine in colliders)
+			foreach (Collider2D mine in colliders)
+			{
+				Rigidbody2D body = mine.GetComponent<Rigidbody2D>();
+				if (body == null) continue;
+				foreach (Collider2D other in colliders)
 				{
-					if (mine.gameObject != body.gameObject) continue;
-					foreach (Collider2D other in colliders)
-					{
-						if (other.gameObject == body.gameObject) continue;
-						if (!Overlap(mine.transform.position, mine.half, mine is CircleCollider2D, other)) continue;
-						long key = Math.Min(mine.id, other.id) * 1000000000L + Math.Max(mine.id, other.id);
-						if (!now.Add(key) || touching.Contains(key)) continue;
-						if (mine.isTrigger || other.isTrigger) entered.Add(new Collider2D[] { mine, other });
-						else if (other.GetComponent<Rigidbody2D>() == null) Bounce(body, other);
-					}
+					if (other.gameObject == body.gameObject) continue;
+					if (!Overlap(mine.transform.position, mine.half, mine is CircleCollider2D, other)) continue;
+					long key = Math.Min(mine.id, other.id) * 1000000000L + Math.Max(mine.id, other.id);
+					if (!now.Add(key) || touching.Contains(key)) continue;
+					if (mine.isTrigger || other.isTrigger) entered.Add(new Collider2D[] { mine, other });
+					else if (other.GetComponent<Rigidbody2D>() == null) Bounce(body, other);
 				}
+			}
 			touching.Clear();
 			touching.UnionWith(now);
 			foreach (Collider2D[] pair in entered)
