@@ -52,17 +52,17 @@ public class LevelScreenControl : MonoBehaviour {
 	}
 	
 	void Awake(){
-		// Mode 3 has 6 pages and other modes 17; below level 13 the view stays on page 1.
+		// Mode 3 has 6 pages and other modes 17; below maxLevel 12 (the 13th level) the view stays on page 1.
 		if (GameContext.game_mode == 3) {
 						maxLevel = PlayerPrefs.GetInt ("maxlevelresuceunlock");
 						maxPage = 6;
-						if (maxLevel >= 13) {
+						if (maxLevel >= 12) {
 								Invoke ("setValueBar", 0.1f);
 						}
 				} else {
 						maxLevel = PlayerPrefs.GetInt ("maxlevelpuzzleunlock");
 						maxPage = 17;
-						if (maxLevel >= 13) {
+						if (maxLevel >= 12) {
 								Invoke ("setValueBarLevelPuzzle", 0.1f);
 						}
 				}

@@ -31,6 +31,9 @@ public class Spawner : MonoBehaviour {
 	}
 
 	void Update () {
+		// A rocket waiting at the launcher is not loaded over; the next ball comes after it goes off.
+		if(spawnNext && isBomb)
+			spawnNext = false;
 		if(spawnNext && !GameContext.Game_Over && !GameContext.Game_Win)
 			Load(balls[Random.Range(0, balls.Length)]);
 	}
@@ -55,7 +58,9 @@ public class Spawner : MonoBehaviour {
 			print(GameContext.mesLimitFire);
 		else
 		{
-			Destroy(loaded);
+			// Only a ball still at the launcher is replaced; one in flight flies on.
+			if(loaded != null && loaded.transform.parent == transform)
+				Destroy(loaded);
 			Load(rocket);
 			GameContext.numberBom--;
 			GameContext.limitFire--;

@@ -26,12 +26,30 @@ public class LevelTests : GameTest
 	[InlineData(3, 30, 0.3992067f)]
 	[InlineData(3, 65, 1f)]
 	[InlineData(2, 200, 1f)]
-	[InlineData(3, 12, 0f)]
-	[InlineData(3, 13, 0.2073417f)]
+	[InlineData(3, 11, 0f)]
+	[InlineData(3, 12, 0.2073417f)]
+	[InlineData(2, 12, 0.06776865f)]
 	public void PageValuesFollowTheModeAndLevel(int mode, int maxLevel, float value)
 	{
 		Open(mode, maxLevel);
 		Assert.Equal(value, Bar);
+	}
+
+	[Fact]
+	public void TheLevelFilesHoldALevelForEveryButtonOfTheLastPage()
+	{
+		Open(2, 0);
+		Assert.True(Shown("level 204"));
+		Assert.False(Shown("level 205"));
+		Open(3, 0);
+		Assert.True(Shown("level 72"));
+		Assert.False(Shown("level 73"));
+		StartGame(2, 203);
+		Assert.Equal("Level: 204", Text("lblLevel"));
+		Assert.NotNull(Grid.grid[0, 13]);
+		StartGame(3, 71);
+		Assert.Equal("Level: 72", Text("lblLevel"));
+		Assert.Equal(3, GeneratedBallBehavior.numberBallSpecial);
 	}
 
 	[Fact]

@@ -110,9 +110,8 @@ public class RuleTests : GameTest
 	[InlineData(40, 90)]
 	public void TheRescueShotBudgetGrowsWithTheLevel(int level, int shots)
 	{
-		GameControl control = StartGame(3, 0);
-		control.currentLevel = level;
-		Engine.Call(control, "SetShoot");
+		StartGame(3, level - 1);
+		Assert.Equal("Level: " + level, Text("lblLevel"));
 		Assert.Equal(shots, GameContext.numberShootBall);
 		Assert.Equal("Shoot: " + shots, Text("lblNumberShootBall"));
 	}
@@ -159,6 +158,17 @@ public class RuleTests : GameTest
 		Play("press GameControl.SetBomb", "press GameControl.SetBomb");
 		Assert.Equal(4, GameContext.numberBom);
 		Assert.Equal(1, GameContext.limitFire);
+	}
+
+	[Fact]
+	public void ABombPressedMidShotLetsTheShotLandAndTheRocketWait()
+	{
+		PlayerPrefs.SetInt("numberbomb", 2);
+		StartGame(2, 0);
+		Play("aim -1.5 3", "release", "wait 0.1", "press GameControl.SetBomb", "wait 1.5");
+		Assert.NotNull(Grid.grid[1, 12]);
+		Assert.True(Loaded.rocket);
+		Assert.Equal(1, GameObject.Find("Spawner").transform.childCount);
 	}
 
 	[Fact]
