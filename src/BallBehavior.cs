@@ -194,7 +194,7 @@ public class BallBehavior : MonoBehaviour {
 						gridY = gridYTriggerBall - 1;
 					}
 				}else{
-					if(posY_Y > Mathf.Epsilon){
+					if(posY_Y > Mathf.Epsilon && gridXTriggerBall != 0){
 						Vector2 pos = new Vector2(objTriggerBall.transform.localPosition.x - distanceX*2,objTriggerBall.transform.localPosition.y);
 						transform.localPosition = pos;
 						gridX = gridXTriggerBall - 1;
@@ -242,7 +242,7 @@ public class BallBehavior : MonoBehaviour {
 			}else if(gridXTriggerBall == (Grid.gridWidth-1)){
 				Vector2 pos = new Vector2(objTriggerBall.transform.localPosition.x - distanceX,objTriggerBall.transform.localPosition.y-distanceY);
 				transform.localPosition = pos;
-				gridX = gridXTriggerBall - 1;
+				gridX = gridYTriggerBall %2 == 0 ? gridXTriggerBall : gridXTriggerBall - 1;
 				gridY = gridYTriggerBall -1;
 			}
 		}else{
@@ -267,7 +267,7 @@ public class BallBehavior : MonoBehaviour {
 							gridY = gridYTriggerBall - 1;
 						}
 					}else{
-						if(posY_Y > Mathf.Epsilon){
+						if(posY_Y > Mathf.Epsilon && gridXTriggerBall != 0){
 							Vector2 pos = new Vector2(objTriggerBall.transform.localPosition.x - distanceX*2,objTriggerBall.transform.localPosition.y);
 							transform.localPosition = pos;
 							gridX = gridXTriggerBall - 1;
@@ -315,7 +315,7 @@ public class BallBehavior : MonoBehaviour {
 				}else if(gridXTriggerBall == (Grid.gridWidth-1)){
 					Vector2 pos = new Vector2(objTriggerBall.transform.localPosition.x - distanceX,objTriggerBall.transform.localPosition.y-distanceY);
 					transform.localPosition = pos;
-					gridX = gridXTriggerBall - 1;
+					gridX = gridYTriggerBall %2 == 0 ? gridXTriggerBall : gridXTriggerBall - 1;
 					gridY = gridYTriggerBall -1;
 				}
 			}
@@ -413,12 +413,12 @@ public class BallBehavior : MonoBehaviour {
 			}
 		}else if(intX == 5){
 			if(Grid.grid[7,13] != null){
-				if(posTrigger.x < Grid.grid[5,13].localPosition.x){
-					posX = distanceX + distanceBall* 4;
-					gridX = 5;
+				if(posTrigger.x < Grid.grid[7,13].localPosition.x){
+					posX = distanceX + distanceBall* 6;
+					gridX = 6;
 				}else{
 					posX = distanceX + distanceBall * 6;
-					gridX = 7;
+					gridX = 6;
 				}
 				
 			}else{
@@ -519,6 +519,9 @@ public class BallBehavior : MonoBehaviour {
 				if(posTrigger.x < Grid.grid[8,13].localPosition.x){
 					posX = distanceX + distanceBall* 7;
 					gridX = 7;
+				}else{
+					posX = distanceX + distanceBall* 7;
+					gridX = 7;
 				}
 				
 			}else{
@@ -597,12 +600,12 @@ public class BallBehavior : MonoBehaviour {
 	}
 	/// <summary>
 	/// Only cells off the border are checked, so x±1 and y±1 stay inside the arrays. DestroyBall
-	/// runs on this ball when the listed cells around (x, y) are all empty.
+	/// runs on the ball in (x, y) when the listed cells around it are all empty.
 	/// </summary>
 	void CheckDestroyBall(int x, int y){
 		if(x >0 && x < Grid.gridWidth-1 && y > 0 && y < Grid.gridHeight -1){
-			if(Grid.grid[x+1,y] == null && Grid.grid[x-1,y]== null && Grid.grid[x+1,y+1]==null && Grid.grid[x-1,y+1]==null && Grid.grid[x-1,y-1] == null && Grid.grid[x,y-1]==null){
-				DestroyBall();
+			if(Grid.grid[x+1,y] == null && Grid.grid[x-1,y]== null && Grid.grid[x+1,y+1]==null && Grid.grid[x-1,y+1]==null && Grid.grid[x-1,y-1] == null && Grid.grid[x,y-1]==null && Grid.grid[x,y] != null){
+				Grid.grid[x,y].SendMessage("DestroyBall");
 			}
 		}
 	}

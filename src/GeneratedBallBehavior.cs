@@ -148,9 +148,9 @@ public class GeneratedBallBehavior : MonoBehaviour {
 		// would go out of range at the edges.
 		if(x>0 && x< Grid.gridWidth-1 && y >0 && y< Grid.gridHeight -1 && 
            Grid.grid[x+1,y] == null && Grid.grid[x-1,y]== null && Grid.grid[x+1,y+1] ==null &&
-              Grid.grid[x-1,y+1] == null && Grid.grid[x-1,y-1] == null && Grid.grid[x,y-1] == null)
+              Grid.grid[x-1,y+1] == null && Grid.grid[x-1,y-1] == null && Grid.grid[x,y-1] == null && Grid.grid[x,y] != null)
         {
-			DestroyBall();
+			Grid.grid[x,y].SendMessage("DestroyBall");
 		}
 
 

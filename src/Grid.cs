@@ -399,7 +399,7 @@ public class Grid : MonoBehaviour
 		{
 			CheckNeighborBall(x, y+1, colorID);
 			CheckNeighborBall(x+1, y, colorID);
-			CheckNeighborBall(x, y+1, colorID);
+			CheckNeighborBall(x, y-1, colorID);
 		}
 
 		else if (y != gridHeight-2 && x == gridWidth-1)
@@ -514,7 +514,7 @@ public class Grid : MonoBehaviour
         {
             CheckNeighborBall(x, y + 1, colorID);
             CheckNeighborBall(x + 1, y, colorID);
-            CheckNeighborBall(x, y + 1, colorID);
+            CheckNeighborBall(x, y - 1, colorID);
         }
 
         else if (y != gridHeight - 1 && x == gridWidth - 1)

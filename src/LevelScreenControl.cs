@@ -15,13 +15,13 @@ public class LevelScreenControl : MonoBehaviour {
 		
 		print("old value "+ oldValue);
 		print("current value "+ p);
-		// Each snap counts as one page: a larger bar value steps right, anything else steps left,
-		// clamped to 1..maxPage.
+		// Each snap counts as one page: a larger bar value steps right, a smaller one steps left,
+		// clamped to 1..maxPage; a snap back to the same value keeps the page.
 		if(p > oldValue){
 			if(curPage<maxPage){
 				curPage++;
 			}
-		}else{
+		}else if(p < oldValue){
 			if(curPage>1){
 				curPage--;
 			}
@@ -142,7 +142,7 @@ public class LevelScreenControl : MonoBehaviour {
 		}else if(maxLevel>=180 && maxLevel<192){
 			scrollBar.value=0.9313265f;
 			curPage=16;
-		}else if(maxLevel>=192 && maxLevel<204){
+		}else if(maxLevel>=192 && maxLevel<=204){
 			scrollBar.value=1f;
 			curPage=17;
 		}

@@ -26,6 +26,7 @@ public class LevelTests : GameTest
 	[InlineData(3, 30, 0.3992067f)]
 	[InlineData(3, 65, 1f)]
 	[InlineData(2, 200, 1f)]
+	[InlineData(2, 204, 1f)]
 	[InlineData(3, 11, 0f)]
 	[InlineData(3, 12, 0.2073417f)]
 	[InlineData(2, 12, 0.06776865f)]

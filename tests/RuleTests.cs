@@ -39,6 +39,11 @@ public class RuleTests : GameTest
 		Grid.idColors[0, 2] = Grid.idColors[1, 2] = Grid.idColors[0, 3] = 9;
 		Grid.CheckBallColor2(0, 2, 9);
 		Assert.Equal(1, Grid.clusterCount);
+		// Column 0 of an odd row reaches the row below.
+		Grid.ResetChecked();
+		Grid.idColors[0, 9] = Grid.idColors[0, 8] = Grid.idColors[0, 7] = 3;
+		Grid.CheckBallColor2(0, 9, 3);
+		Assert.Equal(3, Grid.clusterCount);
 	}
 
 	[Fact]
@@ -67,13 +72,29 @@ public class RuleTests : GameTest
 	[InlineData(2, 2, 10, -0.2f, -0.5f, 2, 9)]
 	[InlineData(2, 5, 10, 0.5f, 0.1f, 6, 10)]
 	[InlineData(2, 0, 10, -0.2f, -0.5f, 0, 9)]
+	[InlineData(2, 0, 10, -0.2f, 0.1f, 0, 9)]
 	public void AShotSnapsIntoTheCellBesideTheBallItHits(int level, int x, int y, float dx, float dy, int cellX, int cellY)
 	{
 		StartGame(2, level);
+		Snaps(Grid.grid[x, y], dx, dy, cellX, cellY);
+	}
+
+	[Fact]
+	public void AShotHittingTheLastColumnOfAnEvenRowTakesTheCellBelowIt()
+	{
+		StartGame(2, 2);
+		// The level files leave that cell empty, so the ball in (5, 10) is put there.
+		Transform target = Grid.grid[5, 10];
+		target.GetComponent<GeneratedBallBehavior>().gridX = 7;
+		target.localPosition = new Vector3(PuzzleX(7, 10), 0.50505f * 10, 0);
+		Snaps(target, -0.2f, -0.5f, 7, 9);
+	}
+
+	void Snaps(Transform target, float dx, float dy, int cellX, int cellY)
+	{
 		BallBehavior shot = Loaded;
 		shot.idColor = 7;
 		Engine.Call(shot, "Move");
-		Transform target = Grid.grid[x, y];
 		shot.transform.position = target.position + new Vector3(dx, dy, 0);
 		shot.SendMessage("OnTriggerEnter2D", target.GetComponent<Collider2D>());
 		Assert.Equal(new[] { cellX, cellY }, new[] { shot.gridX, shot.gridY });
@@ -82,15 +103,19 @@ public class RuleTests : GameTest
 	}
 
 	[Theory]
-	[InlineData(2, 2.2f, 3, 0.30303f + 0.60606f * 3)]
-	[InlineData(2, 0.2f, 0, 0.30303f)]
-	[InlineData(3, 2.2f, 4, 0.60606f * 4)]
-	[InlineData(3, 4.6f, 8, 0.60606f * 8)]
-	public void AShotReachingTheTopTakesTheTopRowCellUnderIt(int mode, float localX, int cellX, float cellLocalX)
+	[InlineData(2, 2.2f, 3, 0.30303f + 0.60606f * 3, -1)]
+	[InlineData(2, 0.2f, 0, 0.30303f, -1)]
+	[InlineData(3, 2.2f, 4, 0.60606f * 4, -1)]
+	[InlineData(3, 4.6f, 8, 0.60606f * 8, -1)]
+	[InlineData(2, 4.52f, 6, 0.30303f + 0.60606f * 6, 7)]
+	[InlineData(2, 4.8f, 6, 0.30303f + 0.60606f * 6, 7)]
+	[InlineData(3, 5f, 7, 0.60606f * 7, 8)]
+	public void AShotReachingTheTopTakesTheTopRowCellUnderIt(int mode, float localX, int cellX, float cellLocalX, int keptCell)
 	{
 		StartGame(mode, 0);
 		for (int x = 0; x < Grid.gridWidth; x++)
 		{
+			if (x == keptCell) continue;
 			if (Grid.grid[x, 13] != null) Object.Destroy(Grid.grid[x, 13].gameObject);
 			Grid.grid[x, 13] = null;
 		}
