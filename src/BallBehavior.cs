@@ -149,7 +149,7 @@ public class BallBehavior : MonoBehaviour {
 			SoundManager.PlaySound(clipTriggerBall);
 			gameObject.tag = "Ball";
 			if(collider.tag == "Boundary_top"){
-				if(GameContext.game_mode == 2){
+				if(GameContext.game_mode == GameContext.GAME_MODE_PUZZLE){
 					SetPositionWhenTriggerBoundaryTop(collider.gameObject.transform);
 				}else{
 					SetPositionWhenTriggerBoundaryTop2(collider.gameObject.transform);
@@ -160,7 +160,7 @@ public class BallBehavior : MonoBehaviour {
 			coll.isTrigger = true;
 			Destroy(myRigid);
 			Spawner.spawnNext = true;
-			if(GameContext.game_mode == 2)
+			if(GameContext.game_mode == GameContext.GAME_MODE_PUZZLE)
 				GameContext.countShot ++;
 		}
 		
@@ -323,7 +323,7 @@ public class BallBehavior : MonoBehaviour {
 		UpdateGrid();
 	}
 	/// <summary>
-	/// Hitting the top boundary in mode 2 places the ball on row 13. The rounded local x picks a
+	/// Hitting the top boundary in puzzle mode places the ball on row 13. The rounded local x picks a
 	/// column. When a row-13 cell is occupied, comparing with its x puts the ball left or right of
 	/// it. posX = distanceX + distanceBall × gridX; for example, gridX 3 gives 0.30303 + 1.81818 =
 	/// 2.12121.
@@ -546,11 +546,11 @@ public class BallBehavior : MonoBehaviour {
 		Grid.grid[gridX,gridY] = transform;
 		Grid.idColors[gridX,gridY] = idColor;
 		Grid.anchoredGrid[gridX,gridY] = true;
-		if(GameContext.game_mode == 3)
+		if(GameContext.game_mode == GameContext.GAME_MODE_RESUCE)
 			GameControl.Instance.UpdateNumberShootBall();
 		onGrid = true;
 		isAnchored = true;
-		if(GameContext.game_mode == 1)
+		if(GameContext.game_mode == GameContext.GAME_MODE_CLASSIC)
 			Grid.CheckBallColor(gridX,gridY,idColor);
 		else
 			Grid.CheckBallColor2(gridX,gridY,idColor);
@@ -564,7 +564,7 @@ public class BallBehavior : MonoBehaviour {
 		SoundManager.PlaySound(clipBreak);
 		Grid.grid[gridX,gridY] = null;
 		Grid.anchoredGrid[gridX,gridY] = false;
-		if(GameContext.game_mode == 2 || GameContext.game_mode ==1)
+		if(GameContext.game_mode == GameContext.GAME_MODE_PUZZLE || GameContext.game_mode == GameContext.GAME_MODE_CLASSIC)
 			Grid.idColors[gridX,gridY] = 9;
 		else
 			Grid.idColors[gridX,gridY] = 13;

@@ -4,8 +4,8 @@ public class DestroyObj : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		// Kept only in game mode 2; in every other mode it removes itself at start.
-		if(GameContext.game_mode != 2)
+		// Kept only in puzzle mode; in every other mode it removes itself at start.
+		if(GameContext.game_mode != GameContext.GAME_MODE_PUZZLE)
 			Destroy(gameObject);
 	}
 	

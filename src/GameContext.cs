@@ -28,7 +28,6 @@ using UnityEngine;
 		public const int GAME_MODE_CLASSIC = 1;
 		public const int GAME_MODE_PUZZLE = 2;
 		public const int GAME_MODE_RESUCE = 3;
-		public class GameMode { public const int CLASSIC = GAME_MODE_CLASSIC, PUZZLE = GAME_MODE_PUZZLE, COLECT_ITEM = GAME_MODE_RESUCE; }
 	
 		public static int game_mode;
 		/// <summary>

@@ -104,7 +104,7 @@ public class Grid : MonoBehaviour
     }
     void Awake()
     {
-        if (GameContext.game_mode == GameContext.GameMode.PUZZLE)
+        if (GameContext.game_mode == GameContext.GAME_MODE_PUZZLE)
         {
             TextManager.Instance.ReadFileTXT();
             arrItem = new int[gridWidth * gridHeight];
@@ -128,7 +128,7 @@ public class Grid : MonoBehaviour
             LevelGenerator.Instance.LoadLevel();
         }
         else
-            if (GameContext.game_mode == GameContext.GameMode.COLECT_ITEM)
+            if (GameContext.game_mode == GameContext.GAME_MODE_RESUCE)
             {
                 GameControl.Instance.SetPositionBoundary();
                 TextManager.Instance.ReadFileLevelResuce();
@@ -174,7 +174,7 @@ public class Grid : MonoBehaviour
 
         // In puzzle mode the level is won when no counted colour is left. needUpdate keeps the
         // dialog from opening again on later frames.
-        if (listIDColor.Count == 0 && needUpdate && GameContext.game_mode == GameContext.GameMode.PUZZLE)
+        if (listIDColor.Count == 0 && needUpdate && GameContext.game_mode == GameContext.GAME_MODE_PUZZLE)
         {
             print("game win");
             GameControl.Instance.ShowDialogGameWin();
@@ -288,7 +288,7 @@ public class Grid : MonoBehaviour
         // edges, and there is no bounds check here.
         if (colorID != 9 && idColors[x, y] == colorID && checkedGrid[x, y] == false)
 		{
-            if (GameContext.game_mode == GameContext.GameMode.CLASSIC)
+            if (GameContext.game_mode == GameContext.GAME_MODE_CLASSIC)
                 CheckBallColor(x, y, colorID);
             else
                 CheckBallColor2(x, y, colorID);

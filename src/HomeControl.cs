@@ -94,7 +94,7 @@ public class HomeControl : MonoBehaviour {
     {
         if (!GameContext.isShowDialog)
         {
-            GameContext.game_mode = GameContext.GameMode.PUZZLE;
+            GameContext.game_mode = GameContext.GAME_MODE_PUZZLE;
             Application.LoadLevel("Level");
         }
     }
@@ -103,7 +103,7 @@ public class HomeControl : MonoBehaviour {
     {
         if (!GameContext.isShowDialog)
         {
-            GameContext.game_mode = GameContext.GameMode.COLECT_ITEM;
+            GameContext.game_mode = GameContext.GAME_MODE_RESUCE;
             Application.LoadLevel("Level");
         }
     }

@@ -52,8 +52,8 @@ public class LevelScreenControl : MonoBehaviour {
 	}
 	
 	void Awake(){
-		// Mode 3 has 6 pages and other modes 17; below maxLevel 12 (the 13th level) the view stays on page 1.
-		if (GameContext.game_mode == 3) {
+		// Rescue mode has 6 pages and other modes 17; below maxLevel 12 (the 13th level) the view stays on page 1.
+		if (GameContext.game_mode == GameContext.GAME_MODE_RESUCE) {
 						maxLevel = PlayerPrefs.GetInt ("maxlevelresuceunlock");
 						maxPage = 6;
 						if (maxLevel >= 12) {
