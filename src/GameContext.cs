@@ -67,8 +67,6 @@ using UnityEngine;
 		/// </summary>
 		public const int MUSIC_ON = 2;
 		public const int MUSIC_OFF = 1;
-		public enum M_State { MUSIC_ON = GameContext.MUSIC_ON, MUSIC_OFF = GameContext.MUSIC_OFF }
-		public enum S_State { SOUND_ON = GameContext.MUSIC_ON, SOUND_OFF = GameContext.MUSIC_OFF }
 		
 		public const string mesageInviteFB = "Invite sucsses, number bomb +1";
 		public const string limitMesageInviteFB = "You can't invite friend anymore";

@@ -54,12 +54,12 @@ public class HomeControl : MonoBehaviour {
         if (s == null || s == string.Empty)
         {
             PlayerPrefs.SetString("FirstGame", "ingame");
-            PlayerPrefs.SetInt("statemusic", (int)GameContext.M_State.MUSIC_ON);
-            PlayerPrefs.SetInt("statesound", (int)GameContext.S_State.SOUND_ON);
-            PlayerPrefs.SetInt("maxlevelpuzzleunlock", 0);
-            PlayerPrefs.SetInt("maxlevelresuceunlock", 0);
+            PlayerPrefs.SetInt(GameContext.strMusic, GameContext.MUSIC_ON);
+            PlayerPrefs.SetInt(GameContext.strSound, GameContext.MUSIC_ON);
+            PlayerPrefs.SetInt(GameContext.strMaxLevelPuzzleUnlock, 0);
+            PlayerPrefs.SetInt(GameContext.strMaxLevelResuceUnlock, 0);
             GameContext.numberBom = 10;
-            PlayerPrefs.SetInt("numberbomb", GameContext.numberBom);
+            PlayerPrefs.SetInt(GameContext.strNumberBomb, GameContext.numberBom);
         }
         // Sprite setup is delayed so it runs after the preference defaults above have been
         // written.
@@ -116,10 +116,10 @@ public class HomeControl : MonoBehaviour {
 
     public void SetSetting()
     {
-        int state_music = PlayerPrefs.GetInt("statemusic");
-        int state_sound = PlayerPrefs.GetInt("statesound");
+        int state_music = PlayerPrefs.GetInt(GameContext.strMusic);
+        int state_sound = PlayerPrefs.GetInt(GameContext.strSound);
 
-        if (state_sound == (int)GameContext.S_State.SOUND_ON)
+        if (state_sound == GameContext.MUSIC_ON)
         {
             sprSound.spriteName = "sound_on";
             countSound = 0;
@@ -133,7 +133,7 @@ public class HomeControl : MonoBehaviour {
 
 
 
-        if (state_music == (int)GameContext.M_State.MUSIC_ON)
+        if (state_music == GameContext.MUSIC_ON)
         {
             sprMusic.spriteName = "music_on";
             countMusic = 0;
@@ -182,10 +182,10 @@ public class HomeControl : MonoBehaviour {
     {
         // The bomb count is read from PlayerPrefs rather than from GameContext, so the saved value
         // is the one that is increased.
-        int n = PlayerPrefs.GetInt("numberbomb");
+        int n = PlayerPrefs.GetInt(GameContext.strNumberBomb);
         n++;
         GameContext.numberBom = n;
-        PlayerPrefs.SetInt("numberbomb", n);
+        PlayerPrefs.SetInt(GameContext.strNumberBomb, n);
     }
 
     public void HideDialogMoreGame()
@@ -200,14 +200,14 @@ public class HomeControl : MonoBehaviour {
             if (countMusic == 1)
             {
                 sprMusic.spriteName = "music_off";
-                PlayerPrefs.SetInt("statemusic", (int)GameContext.M_State.MUSIC_OFF);
+                PlayerPrefs.SetInt(GameContext.strMusic, GameContext.MUSIC_OFF);
 
             }
             else if (countMusic == 2)
             {
                 countMusic = 0;
                 sprMusic.spriteName = "music_on";
-                PlayerPrefs.SetInt("statemusic", (int)GameContext.M_State.MUSIC_ON);
+                PlayerPrefs.SetInt(GameContext.strMusic, GameContext.MUSIC_ON);
             }
             Music.Instance.setMusic();
 
@@ -221,13 +221,13 @@ public class HomeControl : MonoBehaviour {
             if (countSound == 1)
             {
                 sprSound.spriteName = "sound_off";
-                PlayerPrefs.SetInt("statesound", (int)GameContext.S_State.SOUND_OFF);
+                PlayerPrefs.SetInt(GameContext.strSound, GameContext.MUSIC_OFF);
             }
             else if (countSound == 2)
             {
                 countSound = 0;
                 sprSound.spriteName = "sound_on";
-                PlayerPrefs.SetInt("statesound", (int)GameContext.S_State.SOUND_ON);
+                PlayerPrefs.SetInt(GameContext.strSound, GameContext.MUSIC_ON);
             }
             SoundManager.SoundConfig();
         }

@@ -54,13 +54,13 @@ public class LevelScreenControl : MonoBehaviour {
 	void Awake(){
 		// Rescue mode has 6 pages and other modes 17; below maxLevel 12 (the 13th level) the view stays on page 1.
 		if (GameContext.game_mode == GameContext.GAME_MODE_RESUCE) {
-						maxLevel = PlayerPrefs.GetInt ("maxlevelresuceunlock");
+						maxLevel = PlayerPrefs.GetInt (GameContext.strMaxLevelResuceUnlock);
 						maxPage = 6;
 						if (maxLevel >= 12) {
 								Invoke ("setValueBar", 0.1f);
 						}
 				} else {
-						maxLevel = PlayerPrefs.GetInt ("maxlevelpuzzleunlock");
+						maxLevel = PlayerPrefs.GetInt (GameContext.strMaxLevelPuzzleUnlock);
 						maxPage = 17;
 						if (maxLevel >= 12) {
 								Invoke ("setValueBarLevelPuzzle", 0.1f);
