@@ -565,7 +565,7 @@ public class BallBehavior : MonoBehaviour {
 		Grid.grid[gridX,gridY] = null;
 		Grid.anchoredGrid[gridX,gridY] = false;
 		if(GameContext.game_mode == GameContext.GAME_MODE_PUZZLE || GameContext.game_mode == GameContext.GAME_MODE_CLASSIC)
-			Grid.idColors[gridX,gridY] = 9;
+			Grid.idColors[gridX,gridY] = GameContext.BALL_STONE;
 		else
 			Grid.idColors[gridX,gridY] = 13;
 		Grid.StartCheckAnchor();

@@ -117,9 +117,9 @@ public class GeneratedBallBehavior : MonoBehaviour {
 		Grid.anchoredGrid[gridX,gridY] = false;
 		if(GameContext.game_mode == GameContext.GAME_MODE_PUZZLE || GameContext.game_mode == GameContext.GAME_MODE_CLASSIC)
 		{
-			// In puzzle and classic modes a cleared cell is set to 9, the BALL_STONE id; other
-			// modes set it to 0, the BALL_1 id.
-			Grid.idColors[gridX,gridY] = 9;
+			// In puzzle and classic modes a cleared cell takes the BALL_STONE id; other modes set it
+			// to 0, the BALL_1 id.
+			Grid.idColors[gridX,gridY] = GameContext.BALL_STONE;
 		}
 		else
 		{

@@ -204,8 +204,8 @@ public class Grid : MonoBehaviour
 			{
                 
 
-                // Ids 9, 11 and 12 are never collected as colours.
-                if (idColors[x, y] != 9 && !colorArray.Contains(idColors[x, y]) && idColors[x, y] != 11 && idColors[x, y] != 12)
+                // Stones and ids 11 and 12 are never collected as colours.
+                if (idColors[x, y] != GameContext.BALL_STONE && !colorArray.Contains(idColors[x, y]) && idColors[x, y] != 11 && idColors[x, y] != 12)
                 {
 				
 					colorArray.Add(idColors[x,y]);
@@ -223,8 +223,8 @@ public class Grid : MonoBehaviour
         // The list starts at index 1, so the first colour collected is always skipped.
         for (int i = 1; i < colorArray.Count; i++)
         {
-            // Ids 10, 12 and 13 also do not count toward the remaining colours.
-            if (!listIDColor.Contains(colorArray[i]) && colorArray[i] != 12 && colorArray[i] != 13 && colorArray[i] != 10)
+            // The destroy id and ids 12 and 13 also do not count toward the remaining colours.
+            if (!listIDColor.Contains(colorArray[i]) && colorArray[i] != 12 && colorArray[i] != 13 && colorArray[i] != GameContext.idBallDestroy)
             {
                 listIDColor.Add(colorArray[i]);
             }
@@ -278,7 +278,7 @@ public class Grid : MonoBehaviour
 	}
 	 /// <summary>
 	 /// A neighbour joins the cluster only if it has the same colour id, is not yet checked, and
-	 /// the colour is not 9. Setting popOk after every visit means it ends up true only after the
+	 /// the colour is not BALL_STONE. Setting popOk after every visit means it ends up true only after the
 	 /// outermost call returns.
 	 /// </summary>
 	 static void CheckNeighborBall(int x, int y, int colorID)
@@ -286,7 +286,7 @@ public class Grid : MonoBehaviour
 
         // The caller must pass coordinates inside the grid. Only some branches guard against the
         // edges, and there is no bounds check here.
-        if (colorID != 9 && idColors[x, y] == colorID && checkedGrid[x, y] == false)
+        if (colorID != GameContext.BALL_STONE && idColors[x, y] == colorID && checkedGrid[x, y] == false)
 		{
             if (GameContext.game_mode == GameContext.GAME_MODE_CLASSIC)
                 CheckBallColor(x, y, colorID);
