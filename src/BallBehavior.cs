@@ -21,13 +21,13 @@ public class BallBehavior : MonoBehaviour {
 	float posX;
 	/// <summary>
 	/// Row spacing of the grid. distanceX is half a ball width and distanceBall a full one (2 ×
-	/// 0.30303). maxPosX is used as the local y of the top row, gridY 13.
+	/// 0.30303). maxPosY is the local y of the top row, gridY 13.
 	/// </summary>
 	public static float distanceY = 0.50505f;
 	public bool rocket;
 	float distanceX = 0.30303f;
 	float distanceBall = 0.60606f;
-	public static float maxPosX = 6.565656f;
+	public static float maxPosY = 6.565656f;
 	CircleCollider2D _coll;
 	bool isUpdate;
 	float radius = 1.5f;
@@ -44,7 +44,7 @@ public class BallBehavior : MonoBehaviour {
 	void Update () {
 		// Runs before the pause, win and game-over guard, so grid clearing and the game-over check
 		// keep going while input is blocked.
-		_FixedUpdate();
+		UpdateGridState();
 		if(GameContext.Game_Win||GameContext.Game_Over || GameContext.isPause)
 			return;
 		if(Input.GetButtonUp("Fire1")&&!isMoving&&GameContext.isStartGame){
@@ -61,7 +61,7 @@ public class BallBehavior : MonoBehaviour {
 			}
 		}
 	}
-	void _FixedUpdate(){
+	void UpdateGridState(){
 		// A cell whose colour id equals GameContext.idBallDestroy clears this ball once; isDestroy
 		// stops repeats. The diagonal cell below depends on row parity: x+1 on even rows, x-1 on
 		// odd rows.
@@ -426,7 +426,7 @@ public class BallBehavior : MonoBehaviour {
 				gridX = 7;
 			}
 		}
-		Vector2 pos = new Vector2(posX,maxPosX );
+		Vector2 pos = new Vector2(posX,maxPosY );
 		gridY =13;
 	
 		transform.localPosition = pos;
@@ -529,7 +529,7 @@ public class BallBehavior : MonoBehaviour {
 				gridX = 8;
 			}
 		}
-		Vector2 pos = new Vector2(posX,maxPosX);
+		Vector2 pos = new Vector2(posX,maxPosY);
 		gridY =13;
 		transform.localPosition = pos;
 		UpdateGrid();

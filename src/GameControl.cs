@@ -91,7 +91,7 @@ public class GameControl : MonoBehaviour {
 		if (!GameContext.Game_Over && !GameContext.Game_Win && 
 			!GameContext.isPause && !GameContext.isShowDialog) 
 		{
-			SetMinusTime();
+			SetTime();
 		}
 	}
 
@@ -316,7 +316,7 @@ public class GameControl : MonoBehaviour {
 	/// <summary>
 	/// Adds frame time while play is active. Example: time = 75.4 shows "01:15".
 	/// </summary>
-	public void SetMinusTime()
+	public void SetTime()
 	{
 		time += Time.deltaTime;
 		

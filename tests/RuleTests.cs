@@ -125,7 +125,7 @@ public class RuleTests : GameTest
 		shot.transform.position = GameObject.Find("Map2").transform.position + new Vector3(localX, 6.7f, 0);
 		shot.SendMessage("OnTriggerEnter2D", GameObject.Find("boundary_top").GetComponent<Collider2D>());
 		Assert.Equal(new[] { cellX, 13 }, new[] { shot.gridX, shot.gridY });
-		Assert.Equal(new Vector3(cellLocalX, BallBehavior.maxPosX, 0), shot.transform.localPosition);
+		Assert.Equal(new Vector3(cellLocalX, BallBehavior.maxPosY, 0), shot.transform.localPosition);
 	}
 
 	[Theory]
