@@ -247,10 +247,10 @@ public class BallBehavior : MonoBehaviour {
 			}
 		}else{
 			// The hit ball is another shot ball that is already placed. The same rules apply.
-			BallBehavior modemBall = objTriggerBall.GetComponent<BallBehavior>();
+			BallBehavior shotBall = objTriggerBall.GetComponent<BallBehavior>();
 			if(!onGrid){
-				int gridXTriggerBall = modemBall.gridX;
-				int gridYTriggerBall = modemBall.gridY;
+				int gridXTriggerBall = shotBall.gridX;
+				int gridYTriggerBall = shotBall.gridY;
 				if(gridYTriggerBall %2 == 0 && gridXTriggerBall != (Grid.gridWidth -1)){
 					float posX_X = transform.position.x -objTriggerBall.transform.position.x;
 					float posY_Y = transform.position.y -objTriggerBall.transform.position.y;
@@ -589,13 +589,13 @@ public class BallBehavior : MonoBehaviour {
 		isDestroy = true;
 		effectDestroy.SetActive(true);
 		effectDestroy.transform.parent = null;
-		int numberRamdom = Random.Range(-150,150);
-		int force = Random.Range(50,100);
+		int forceX = Random.Range(-150,150);
+		int forceY = Random.Range(50,100);
 		if(!myRigid){
 			myRigid = gameObject.AddComponent<Rigidbody2D>();
 		}
 		myRigid.gravityScale = 1.5f;
-		myRigid.AddForce(new Vector3(numberRamdom,force,0));
+		myRigid.AddForce(new Vector3(forceX,forceY,0));
 		Destroy(gameObject,1f);
 	}
 	/// <summary>
@@ -621,8 +621,8 @@ public class BallBehavior : MonoBehaviour {
  			if(ball){
 				ball.DestroyBall();
 			}else{
-				BallBehavior modemBall = c.GetComponent<BallBehavior>();
-				modemBall.DestroyBall();
+				BallBehavior shotBall = c.GetComponent<BallBehavior>();
+				shotBall.DestroyBall();
 			}
 			
 		}

@@ -21,7 +21,7 @@ public class EquipItems : MonoBehaviour
 				eq = gameObject.AddComponent<InvEquipment>();
 
 			// The integer Random.Range excludes its upper bound, so quality is one of 0 to 11.
-			int items = 12;
+			int qualityLevels = 12;
 
 			for (int i = 0, imax = itemIDs.Length; i < imax; ++i)
 			{
@@ -32,7 +32,7 @@ public class EquipItems : MonoBehaviour
 				if (template != null)
 				{
 					InvGameItem item = new InvGameItem(id, template);
-					item.quality = (InvGameItem.Quality)Random.Range(0, items);
+					item.quality = (InvGameItem.Quality)Random.Range(0, qualityLevels);
 					item.itemLevel = NGUITools.RandomRange(template.minItemLevel, template.maxItemLevel);
 					eq.Equip(item);
 				}

@@ -18,7 +18,7 @@ public class EquipRandomItem : MonoBehaviour
 		if (itemList.Count == 0) return;
 
 		// Gives qualities 0 to 11, since 12 is excluded.
-		int items = 12;
+		int qualityLevels = 12;
 		
 
 		// Find a random item template
@@ -30,7 +30,7 @@ public class EquipRandomItem : MonoBehaviour
 		InvGameItem item = new InvGameItem(itemIndex, template);
 
 		// Set some random quality
-		item.quality = (InvGameItem.Quality)Random.Range(0, items);
+		item.quality = (InvGameItem.Quality)Random.Range(0, qualityLevels);
 		item.itemLevel = NGUITools.RandomRange(template.minItemLevel, template.maxItemLevel);
 
 		// Equip the item

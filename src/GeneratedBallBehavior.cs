@@ -168,11 +168,11 @@ public class GeneratedBallBehavior : MonoBehaviour {
 		// -150..150 in x and 0..150 in y, and is destroyed after 1 s.
 		Destroy (_coll);
 
-		int name1 = Random.Range (-150, 150);
-		int name2 = Random.Range (0, 150);
+		int forceX = Random.Range (-150, 150);
+		int forceY = Random.Range (0, 150);
 
 		rigid2D.gravityScale = 1.5f;
-		rigid2D.AddForce (new Vector3(name1,name2,0));
+		rigid2D.AddForce (new Vector3(forceX,forceY,0));
 		Destroy(gameObject, 1);
 	}
 
