@@ -23,16 +23,14 @@ public class GameUtil
 		{
 		
 			string[] str = obj.name.Split (' ');
-			int i = int.Parse (str [1]);
-			return i;
+			return int.Parse (str [1]);
 		}
 		
 		public int getJ (GameObject obj)
 		{
 			
 			string[] str = obj.name.Split (' ');
-			int j = int.Parse (str [2]);
-			return j;
+			return int.Parse (str [2]);
 		}
 		
 	//---------------------------dialog -----------------------------

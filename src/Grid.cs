@@ -34,7 +34,6 @@ public class Grid : MonoBehaviour
     {
         objMap.position = new Vector3(0, 0, 0);
         print("curent level: "+number);
-        int pQuanity;
         level = TextManager.Instance.GetLevel(number);
 
         int count=0;
@@ -45,8 +44,7 @@ public class Grid : MonoBehaviour
             {
                  // Each cell must be a single digit character; any other character makes int.Parse
                  // throw and the level fails to load.
-                 pQuanity= int.Parse(level.data[i,j].ToString());
-                    arrItem[count++] = pQuanity;
+                 arrItem[count++] = int.Parse(level.data[i,j].ToString());
             }
         }
         int count2=0;
