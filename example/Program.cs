@@ -18,7 +18,7 @@ public static class Program
 	}
 }
 
-/// <summary>The player's input lines, as DESIGN.md gives them.</summary>
+/// <summary>The player's input lines, as the README gives them.</summary>
 public static class Player
 {
 	/// <summary>Each action takes one frame; wait and show take their own time.</summary>
